@@ -37,7 +37,7 @@ namespace VoiceIntesifier
         public static void OnLoadGame()
         {
             var CheckerOBJ = new GameObject();
-            CheckerOBJ.AddComponent<DramaChecker>();
+            Checker = CheckerOBJ.AddComponent<DramaChecker>();
 
             GameObject.DontDestroyOnLoad(CheckerOBJ);
         }
