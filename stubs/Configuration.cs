@@ -8,11 +8,7 @@ namespace BepInEx.Configuration
 {
     public record ConfigDefinition(string Section, string Key);
 
-    public class AcceptableValueBase
-    {
-    }
-
-    public record ConfigDescription(string Description, AcceptableValueBase AcceptableValues, params object[] Tags);
+    public record ConfigDescription(string Description);
 
     public class ConfigEntry<T>
     {

@@ -26,9 +26,8 @@ namespace VoiceIntesifier.Configuration
         {
             value = default(V);
             ConfigDefinition configDefinition = new ConfigDefinition(title, header);
-            Config.Bind(configDefinition, value, new ConfigDescription(desc, (AcceptableValueBase)null, new object[0]));            
-            ConfigEntry<V> configEntry;
-            if (Config.TryGetEntry(configDefinition, out configEntry))
+            Config.Bind(configDefinition, value, new ConfigDescription(desc));            
+            if (Config.TryGetEntry(configDefinition, out ConfigEntry<V> configEntry))
             {
                 value = configEntry.Value;
             }
