@@ -11,7 +11,7 @@ namespace VoiceIntesifier.Components
 
         public void Update()
         {
-            if (Player.PlayerManager.TryGetLocalPlayerAgent(out var playerAgent) is true)
+            if (Player.PlayerManager.TryGetLocalPlayerAgent(out _))
             {
                 if (DramaManager.CurrentState.GetIl2CppType() == Il2CppType.Of<DRAMA_Combat>())
                 {

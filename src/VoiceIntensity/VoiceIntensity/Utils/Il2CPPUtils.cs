@@ -11,8 +11,7 @@ namespace VoiceIntesifier.Utils
         }
         public static bool IsEqual<T, K>(T o) where T : Object where K : Object
         {
-            K k = null;
-            return Cast<T, K>(o, out k);
+            return Cast<T, K>(o, out _);
         }
     }
 }
