@@ -55,7 +55,7 @@ namespace VoiceIntesifier
         {
             public static void Postfix(DRAMA_State state, bool doSync = true)
             {
-                if (!SNetwork.SNet.IsSpectator & doSync)
+                if (!SNetwork.SNet.IsSpectator && doSync)
                     SyncLocalDramaState(state);
             }
         }
@@ -68,7 +68,7 @@ namespace VoiceIntesifier
                 hasCombat = false;
                 hasEncounter = false;
                 hasSneaking = false;
-                System.Int32 characterIDToGet = SNetwork.SNet.Master.CharacterIndex;
+                int characterIDToGet = SNetwork.SNet.Master.CharacterIndex;
                 for (int i = 0; i < DramaManager.SyncedPlayerStates.Length; i++)
                 {
                     if (characterIDToGet.Equals(i))
