@@ -42,7 +42,7 @@ namespace VoiceIntesifier
             GameObject.DontDestroyOnLoad(CheckerOBJ);
         }
         [HarmonyPatch(typeof(StartMainGame), nameof(StartMainGame.Start))]
-        public class Patch_StartChatterModGame
+        public class Patch_StartMainGameStart
         {
             public static void Postfix(StartMainGame __instance)
             {
